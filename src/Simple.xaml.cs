@@ -52,8 +52,8 @@ namespace ElriNo.TurnstileSimple
                 yAnimation.BeginAnimation(projection, PlaneProjection.RotationYProperty);
                 yAnimation.AutoReverse = true;
 
-                // Ends at the same moment as the rotation; starts 360 ms before it ends (600 - 0.6
-                // * 600).
+                // Ends at the same moment as the rotation; starts 360 ms (0.6 * 600) before it
+                // ends.
                 var opacityAnimation = new DoubleAnimation() 
                     {
                         To = 0,
