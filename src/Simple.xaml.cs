@@ -49,8 +49,8 @@ namespace ElriNo.TurnstileSimple
                         BeginTime = time.Multiply(GetBeginTimeFactor(Canvas.GetLeft(child), height)),
                     };
 
-                yAnimation.BeginAnimation(projection, PlaneProjection.RotationYProperty);
                 yAnimation.AutoReverse = true;
+                yAnimation.BeginAnimation(projection, PlaneProjection.RotationYProperty);
 
                 // Ends at the same moment as the rotation; starts 360 ms (0.6 * 600) before it
                 // ends.
@@ -62,8 +62,8 @@ namespace ElriNo.TurnstileSimple
                         BeginTime = (yAnimation.BeginTime + time) - time.Multiply(0.6),
                     };
 
-                opacityAnimation.BeginAnimation(child, UIElement.OpacityProperty);
                 opacityAnimation.AutoReverse = true;
+                opacityAnimation.BeginAnimation(child, UIElement.OpacityProperty);
             }
         }
 

@@ -186,7 +186,7 @@ namespace System.Windows.Media.Animation
         public void Begin()
         {
             foreach (DoubleAnimation a in Children)
-                Console.WriteLine($"{a.Target.GetType().Name}.{((DependencyProperty)a.Property.Path).Name} from {a.From} to {a.To} begins {a.BeginTime} lasts {a.Duration}");
+                Console.WriteLine($"{a.Target.GetType().Name}.{((DependencyProperty)a.Property.Path).Name} from {a.From} to {a.To} begins {a.BeginTime} lasts {a.Duration}{(a.AutoReverse ? " and back" : "")}");
         }
     }
 }

@@ -40,7 +40,7 @@ namespace ElriNo.TurnstileSimple.Tests
                 Assert.Equal(top - 400, tile.Projection.LocalOffsetY);
                 Assert.Equal(400 - top, tile.RenderTransform.Y);
             }
-            var begins = Regex.Matches(printed.ToString(), @"RotationY from 0 to 90 begins (\S+)").Select(m => TimeSpan.Parse(m.Groups[1].Value)).ToList();
+            var begins = Regex.Matches(printed.ToString(), @"RotationY from 0 to 90 begins (\S+).* and back\s+.* and back").Select(m => TimeSpan.Parse(m.Groups[1].Value)).ToList();
             Assert.True(begins.Count == 4 && begins.Skip(2).Max() < begins.Take(2).Min());
             canvas.Click();
             Assert.Equal(projections, canvas.Children.Select(tile => tile.Projection));
